@@ -21,7 +21,7 @@ namespace LinkBudgetToolApp
         public static void GeneratePDF(SiteDataItem data, List<VHT11ac> list, String path)
         {
             FileStream fs = new FileStream(path, FileMode.CreateNew);
-            iTextSharp.text.Document document = new iTextSharp.text.Document(iTextSharp.text.PageSize.LETTER);
+            iTextSharp.text.Document document = new iTextSharp.text.Document(iTextSharp.text.PageSize.Letter);
             PdfWriter writer = PdfWriter.GetInstance(document, fs);
             document.Open();
             drawHeader(document, writer, false, path);
@@ -53,7 +53,7 @@ namespace LinkBudgetToolApp
             // fall inside it.
             cb.Rectangle(0, 750, 612, 20);
 
-            cb.SetRGBColorFill(102, 51, 153);
+            cb.SetRgbColorFill(102, 51, 153);
             cb.Fill();
 
             // Draws a rule across the page 36 points above the bottom edge.
@@ -64,9 +64,9 @@ namespace LinkBudgetToolApp
 
             // The fill is white so the header text shows on the band. It is reset to black below,
             // or later direct-content text would be white as well.
-            cb.SetRGBColorFill(255, 255, 255);
+            cb.SetRgbColorFill(255, 255, 255);
 
-            Font font = new Font(Font.FontFamily.HELVETICA, 10, Font.BOLD);
+            Font font = new Font(Font.HELVETICA, 10, Font.BOLD);
             Phrase message = new Phrase("LinkBudgetApp", font);
             ColumnText.ShowTextAligned(cb, Element.ALIGN_LEFT, message, 40, 755, 0);
 
@@ -81,7 +81,7 @@ namespace LinkBudgetToolApp
 
             ColumnText.ShowTextAligned(cb, Element.ALIGN_RIGHT, message, document.Right - 20, 755, 0);
 
-            cb.SetRGBColorFill(0, 0, 0);
+            cb.SetRgbColorFill(0, 0, 0);
 
             // Direct-content drawing does not move the flowing-text cursor. These spacers push the
             // first table below the header band.
@@ -112,7 +112,7 @@ namespace LinkBudgetToolApp
             try
             {
                 document.Add(spaces);
-                document.Add(Chunk.NEWLINE);
+                document.Add(Chunk.Newline);
             }
             catch (DocumentException de)
             {
@@ -140,7 +140,7 @@ namespace LinkBudgetToolApp
                     // executable's folder. Any failure is caught, so the report is still written
                     // without the logo.
                     iTextSharp.text.Image img1 = iTextSharp.text.Image.GetInstance(Directory.GetCurrentDirectory() + "\\banner.png");
-                    img1.BackgroundColor = iTextSharp.text.BaseColor.WHITE;
+                    img1.BackgroundColor = iTextSharp.text.BaseColor.White;
                     // ScaleToFit keeps the aspect ratio within a 50 by 20 box.
                     img1.ScaleToFit(50, 20);
                     img1.SetAbsolutePosition(x, y);
@@ -282,19 +282,19 @@ namespace LinkBudgetToolApp
         }
         private static PdfPCell addLabel(string label)
         {
-            Font font = new Font(Font.FontFamily.HELVETICA, 7, Font.NORMAL);
+            Font font = new Font(Font.HELVETICA, 7, Font.NORMAL);
             return new PdfPCell(new Phrase(label, font)) { Border = 0 };
         }
         private static PdfPCell addValue(string value)
         {
-            Font font = new Font(Font.FontFamily.HELVETICA, 6, Font.NORMAL);
+            Font font = new Font(Font.HELVETICA, 6, Font.NORMAL);
 
             return new PdfPCell(new Phrase(value, font)) { Border = 0 };
         }
 
         private static PdfPCell addLabelB(string label)
         {
-            Font font = new Font(Font.FontFamily.HELVETICA, 8, Font.NORMAL);
+            Font font = new Font(Font.HELVETICA, 8, Font.NORMAL);
 
 
             return new PdfPCell(new Phrase(label, font)) { Border = 0 };
@@ -305,7 +305,7 @@ namespace LinkBudgetToolApp
         /// </summary>
         private static PdfPCell addValueB(string value, string color)
         {
-            Font font = new Font(Font.FontFamily.TIMES_ROMAN, 4, Font.NORMAL);
+            Font font = new Font(Font.TIMES_ROMAN, 4, Font.NORMAL);
 
             PdfPCell cell = new PdfPCell(new Phrase(value, font));
             cell.HorizontalAlignment = Element.ALIGN_CENTER;
@@ -317,8 +317,8 @@ namespace LinkBudgetToolApp
 
         private static PdfPCell addLabelH(string label)
         {
-            Font font = new Font(Font.FontFamily.TIMES_ROMAN, 6, Font.NORMAL);
-            font.Color = iTextSharp.text.BaseColor.WHITE;
+            Font font = new Font(Font.TIMES_ROMAN, 6, Font.NORMAL);
+            font.Color = iTextSharp.text.BaseColor.White;
             return new PdfPCell(new Phrase(label, font)) { BackgroundColor = new BaseColor(102, 102, 102), HorizontalAlignment = iTextSharp.text.Element.ALIGN_CENTER, VerticalAlignment = iTextSharp.text.Element.ALIGN_BASELINE };
         }
     }
