@@ -14,13 +14,12 @@ namespace LinkBudgetToolApp
         /// </summary>
         private static iTextSharp.text.BaseColor taleGreen = new iTextSharp.text.BaseColor(75, 193, 186);
         /// <summary>
-        /// FileMode.CreateNew throws if the file at path already exists, so the caller must pick a
-        /// new name. The content is added in this order: header, site table, blank spacer, then
-        /// results.
+        /// FileMode.Create replaces a file that already exists at path. The content is added in this
+        /// order: header, site table, blank spacer, then results.
         /// </summary>
         public static void GeneratePDF(SiteDataItem data, List<VHT11ac> list, String path)
         {
-            FileStream fs = new FileStream(path, FileMode.CreateNew);
+            FileStream fs = new FileStream(path, FileMode.Create);
             iTextSharp.text.Document document = new iTextSharp.text.Document(iTextSharp.text.PageSize.Letter);
             PdfWriter writer = PdfWriter.GetInstance(document, fs);
             document.Open();
@@ -76,7 +75,7 @@ namespace LinkBudgetToolApp
             // date
             string strDate;
             DateTime dStart = DateTime.Now;
-            strDate = dStart.ToString("yyyy-MM-dd hh:mm:ss");
+            strDate = dStart.ToString("yyyy-MM-dd HH:mm:ss");
             message = new Phrase(strDate, font);
 
             ColumnText.ShowTextAligned(cb, Element.ALIGN_RIGHT, message, document.Right - 20, 755, 0);
@@ -136,10 +135,9 @@ namespace LinkBudgetToolApp
                 PdfTemplate image_template = writer.DirectContent.CreateTemplate(50, 20);
                 try
                 {
-                    // Loaded from the current working directory, which may differ from the
-                    // executable's folder. Any failure is caught, so the report is still written
-                    // without the logo.
-                    iTextSharp.text.Image img1 = iTextSharp.text.Image.GetInstance(Directory.GetCurrentDirectory() + "\\banner.png");
+                    // Loaded from the program's folder, where the build copies banner.png. Any
+                    // failure is caught, so the report is still written without the logo.
+                    iTextSharp.text.Image img1 = iTextSharp.text.Image.GetInstance(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "banner.png"));
                     img1.BackgroundColor = iTextSharp.text.BaseColor.White;
                     // ScaleToFit keeps the aspect ratio within a 50 by 20 box.
                     img1.ScaleToFit(50, 20);

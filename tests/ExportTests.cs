@@ -46,6 +46,16 @@ namespace LinkBudgetToolApp.Tests
             Assert.Contains("-61 dB", page);
             Assert.Contains("MCS-3", page);
             Assert.Contains("MCS-7", page);
+            Assert.Matches(@"/\w+ Do", page);
+
+            VHT11ac other = VHTTableAdapter.createVhtac(12, "MCS", 86, 0.0, -84.0, 68.0);
+            other.BackColor = "white";
+            PdfGenerator.GeneratePDF(data, new List<VHT11ac> { other }, path);
+
+            page = PageText(path);
+            Assert.Contains("MCS-12", page);
+            Assert.DoesNotContain("MCS-3", page);
+            Assert.DoesNotContain("MCS-7", page);
         }
     }
 }
