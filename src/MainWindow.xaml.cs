@@ -58,9 +58,7 @@ namespace LinkBudgetToolApp
             SiteModel1.SelectedIndex = 0;
             SiteModel2.SelectedIndex = 0;
 
-            // This must come after SiteModel1 has a selection. Bandwidth is wired to
-            // SiteOneModelChanged, which casts SiteModel1.SelectedItem and reads modelIndex from
-            // it.
+            // Bandwidth has no SelectionChanged handler; Calculate reads its selected item.
             Bandwidth.SelectedIndex = 0;
 
             
