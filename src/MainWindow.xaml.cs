@@ -131,6 +131,14 @@ namespace LinkBudgetToolApp
         void Button_Click(object sender, RoutedEventArgs e)
         {
             statusBar.Content = "Calculating.....";
+            // Unchecking "Calculate from GPS" leaves Distance empty, so a distance that does not
+            // parse stops here, before the last results are replaced.
+            double km;
+            if (!Double.TryParse(distance.Text, out km))
+            {
+                statusBar.Content = "Enter a distance.";
+                return;
+            }
             Model modelSite1 = (Model)SiteModel1.SelectedItem;
             Model model2Site2 = (Model)SiteModel2.SelectedItem;
             FreqBandwidth bodwid = (FreqBandwidth) Bandwidth.SelectedItem;
@@ -166,10 +174,10 @@ namespace LinkBudgetToolApp
             }
             
            
-            // Frequency and distance must parse as positive numbers. Math.Log10 of 0 is negative
-            // infinity, and Double.Parse throws on empty or non-numeric text.
+            // Frequency and distance must be positive numbers. Math.Log10 of 0 is negative
+            // infinity, and Double.Parse throws on an empty or non-numeric frequency.
             double log10F = Math.Log10(Double.Parse(frequency.Text));
-            double log10D = Math.Log10(Double.Parse(distance.Text));
+            double log10D = Math.Log10(km);
 
             double aeroLog10D = 20 * log10D;
             double aeroLog10F = 20 * log10F;

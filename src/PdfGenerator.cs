@@ -307,7 +307,7 @@ namespace LinkBudgetToolApp
 
             PdfPCell cell = new PdfPCell(new Phrase(value, font));
             cell.HorizontalAlignment = Element.ALIGN_CENTER;
-            cell.VerticalAlignment = Element.ALIGN_CENTER;
+            cell.VerticalAlignment = Element.ALIGN_MIDDLE;
             if (!"white".Equals(color)) cell.BackgroundColor = taleGreen;
             
             return cell;
