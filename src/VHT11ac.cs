@@ -14,7 +14,7 @@ namespace LinkBudgetToolApp
 
         private double expRSSI;
 
-        private double exxpThpt;
+        private double expThpt;
 
         private double powerDiff;
 
@@ -39,7 +39,7 @@ namespace LinkBudgetToolApp
 
         public double MinRSSI { get { return minRSSI; } set { minRSSI = value; } }
         public double ExpRSSI { get { return expRSSI; } set { expRSSI = value; } }
-        public double ExpThpt { get { return exxpThpt; } set { exxpThpt = value; } }
+        public double ExpThpt { get { return expThpt; } set { expThpt = value; } }
         public double FadeMargin { get { return fadeMargin; } set { fadeMargin = value; } }
         public double PowerDiff { get { return powerDiff; } set { powerDiff = value; } }
         public double SMargin { get { return sMargin; } set { sMargin = value; } }
