@@ -12,7 +12,7 @@ namespace LinkBudgetToolApp
         /// <summary>
         /// Fill for result rows whose BackColor is anything other than "white".
         /// </summary>
-        private static iTextSharp.text.BaseColor taleGreen = new iTextSharp.text.BaseColor(75, 193, 186);
+        private static iTextSharp.text.BaseColor tealGreen = new iTextSharp.text.BaseColor(75, 193, 186);
         /// <summary>
         /// FileMode.Create replaces a file that already exists at path. The content is added in this
         /// order: header, site table, blank spacer, then results.
@@ -308,7 +308,7 @@ namespace LinkBudgetToolApp
             PdfPCell cell = new PdfPCell(new Phrase(value, font));
             cell.HorizontalAlignment = Element.ALIGN_CENTER;
             cell.VerticalAlignment = Element.ALIGN_MIDDLE;
-            if (!"white".Equals(color)) cell.BackgroundColor = taleGreen;
+            if (!"white".Equals(color)) cell.BackgroundColor = tealGreen;
             
             return cell;
         }
