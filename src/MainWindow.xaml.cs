@@ -36,18 +36,18 @@ namespace LinkBudgetToolApp
             apor100_c18.modelIndex = 3;
             Model apor100_x00 = new Model("APOR100-X00", 0, 0);
             apor100_x00.modelIndex = 4;
-            Model apor100_xin = new Model("Select", 0, 0);
-            apor100_xin.modelIndex = 0;
+            Model selectPlaceholder = new Model("Select", 0, 0);
+            selectPlaceholder.modelIndex = 0;
 
             // The same Model instances are shared by both combo boxes. List order must match
             // modelIndex, since the handlers test modelIndex while Reset selects by position.
-            SiteModel1.Items.Add(apor100_xin);
+            SiteModel1.Items.Add(selectPlaceholder);
             SiteModel1.Items.Add(apor100_c23);
             SiteModel1.Items.Add(apor100_b18);
             SiteModel1.Items.Add(apor100_c18);
             SiteModel1.Items.Add(apor100_x00);
 
-            SiteModel2.Items.Add(apor100_xin);
+            SiteModel2.Items.Add(selectPlaceholder);
             SiteModel2.Items.Add(apor100_c23);
             SiteModel2.Items.Add(apor100_b18);
             SiteModel2.Items.Add(apor100_c18);
@@ -431,11 +431,11 @@ namespace LinkBudgetToolApp
 
         public int modelIndex;
 
-        public Model(string name, int mxtxPower, int antenGn)
+        public Model(string name, int maxTxPower, int antennaGain)
         {
             Name = name;
-            MaxTxPower = mxtxPower;
-            AntennaGain = antenGn;
+            MaxTxPower = maxTxPower;
+            AntennaGain = antennaGain;
         }
         public override string ToString()
         {
