@@ -140,8 +140,8 @@ namespace LinkBudgetToolApp
                 return;
             }
             Model modelSite1 = (Model)SiteModel1.SelectedItem;
-            Model model2Site2 = (Model)SiteModel2.SelectedItem;
-            FreqBandwidth bodwid = (FreqBandwidth) Bandwidth.SelectedItem;
+            Model modelSite2 = (Model)SiteModel2.SelectedItem;
+            FreqBandwidth bandwidth = (FreqBandwidth) Bandwidth.SelectedItem;
             siteData = new SiteDataItem();
             siteData.SiteName1 = site1Name.Text;
             siteData.SiteName2 = site2Name.Text;
@@ -150,12 +150,12 @@ namespace LinkBudgetToolApp
             siteData.CableLoss1 = lossSite1.Text;
             siteData.CableLoss2 = lossSite2.Text;
             siteData.ModelName1 = modelSite1.Name;
-            siteData.ModelName2 = model2Site2.Name;
+            siteData.ModelName2 = modelSite2.Name;
             siteData.SiteGPS1 = site1Lat.Text+","+site1Long.Text;
             siteData.SiteGPS2 = site2Lat.Text + "," + site2Long.Text;
             siteData.distance = distance.Text;
             siteData.frequency = frequency.Text;
-            siteData.bandwidth = bodwid.ToString();
+            siteData.bandwidth = bandwidth.ToString();
             siteData.fadeMargin = fadeMargin.Text;
             export.Visibility = System.Windows.Visibility.Visible;
             linkData.Items.Clear();
@@ -165,12 +165,12 @@ namespace LinkBudgetToolApp
             vhtList.Clear();
             loadVHTData();
             
-            double gtArg = 0;
-            if (bodwid != null)
+            double bandwidthOffset = 0;
+            if (bandwidth != null)
             {
                // The selected bandwidth's value, doubled, is added to every rate's required
                // sensitivity in the loop below.
-               gtArg = bodwid.getValue()*2;
+               bandwidthOffset = bandwidth.getValue()*2;
             }
             
            
@@ -179,19 +179,19 @@ namespace LinkBudgetToolApp
             double log10F = Math.Log10(Double.Parse(frequency.Text));
             double log10D = Math.Log10(km);
 
-            double aeroLog10D = 20 * log10D;
-            double aeroLog10F = 20 * log10F;
-            double gts = Double.Parse(gainsite1.Text) + Double.Parse(gainsite2.Text);
-            double aeroconstant = 32.44;
+            double distanceLoss = 20 * log10D;
+            double frequencyLoss = 20 * log10F;
+            double totalGain = Double.Parse(gainsite1.Text) + Double.Parse(gainsite2.Text);
+            double pathLossConstant = 32.44;
 
             // Free-space path loss in dB, with distance in km and frequency in MHz. Example: 10 km
-            // at 5800 MHz gives 20 + 75.27 + 32.44 = 127.71 dB; with 23 + 23 dBi of gain, adbmi is
-            // 81.71.
-            double adbmn = aeroLog10D + aeroLog10F + aeroconstant;
-            double adbmi = adbmn - gts;
+            // at 5800 MHz gives 20 + 75.27 + 32.44 = 127.71 dB; with 23 + 23 dBi of gain,
+            // pathLossAfterGains is 81.71.
+            double pathLoss = distanceLoss + frequencyLoss + pathLossConstant;
+            double pathLossAfterGains = pathLoss - totalGain;
             // Only site 1's MaxTxPower is used. Continuing the example, 24 - 81.71 - 1.5 - 1.5 =
             // -60.71 dB.
-            double fsdb = modelSite1.MaxTxPower - adbmi - Double.Parse(lossSite1.Text) - Double.Parse(lossSite2.Text);
+            double fsdb = modelSite1.MaxTxPower - pathLossAfterGains - Double.Parse(lossSite1.Text) - Double.Parse(lossSite2.Text);
 
             // The box shows the rounded-up value, but the rate checks below use the unrounded
             // fsdb.
@@ -205,7 +205,7 @@ namespace LinkBudgetToolApp
             {
                 // The cast truncates toward zero, so -60.71 minus 3 gives -63, not -64.
                 int diff = (int) (fsdb - v.PowerDiff);
-                v.MinRSSI += gtArg;
+                v.MinRSSI += bandwidthOffset;
                 // A rate is listed only when its required sensitivity, after the bandwidth offset,
                 // is no higher than the expected RSSI.
                 if (v.MinRSSI <= diff)
@@ -219,12 +219,12 @@ namespace LinkBudgetToolApp
                     // Ceiling has no effect here because ExpRSSI already holds an int.
                     v.FadeMargin = 0 - (v.SMargin - Math.Ceiling(v.ExpRSSI));
                     int intMargin = (int)v.FadeMargin;
-                    if (bodwid != null)
+                    if (bandwidth != null)
                     {
                         // Rate and throughput are scaled only for the rows that are shown, after
                         // the table has been reloaded.
-                        v.DataRate = v.DataRate * bodwid.getFrequncyValue();
-                        v.ExpThpt  = v.ExpThpt * bodwid.getFrequncyValue();
+                        v.DataRate = v.DataRate * bandwidth.getFrequncyValue();
+                        v.ExpThpt  = v.ExpThpt * bandwidth.getFrequncyValue();
                     }
                     
                     // A fade margin of 0 skips highlighting, so every listed row stays white on
