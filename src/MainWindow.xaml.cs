@@ -69,16 +69,16 @@ namespace LinkBudgetToolApp
             // The three arrays are matched by position and must stay the same length. Binding
             // names must match VHT11ac property names.
             string[] columnHeader = {"MCS", "Data Rate(Mbps)", "Rec. Sense(dB)", "Margin", "Exp. RSSi(dB)", "Fade Margin", "Exp. Throughput(Mbps)"};
-            string[] numbInColumnHeader = {"ModName", "DataRate", "MinRSSI","SMargin", "ExpRSSI", "FadeMargin", "ExpThpt" };
+            string[] columnBinding = {"ModName", "DataRate", "MinRSSI","SMargin", "ExpRSSI", "FadeMargin", "ExpThpt" };
             int[] columnSize = { 55, 85, 75, 70, 70, 93, 116 };
-            for (int i = 0; i < numbInColumnHeader.Length; i++)
+            for (int i = 0; i < columnBinding.Length; i++)
             {
                 var centerStyle = new Style();
                 centerStyle.Setters.Add(new Setter(TextBlock.TextAlignmentProperty, TextAlignment.Center));
                 var r = new DataGridTextColumn();
                 r.Header = columnHeader[i];
                 r.CellStyle = centerStyle;
-                r.Binding = new Binding(numbInColumnHeader[i]);
+                r.Binding = new Binding(columnBinding[i]);
                 r.Width = columnSize[i];
                 linkData.Columns.Add(r);
             }
@@ -305,8 +305,8 @@ namespace LinkBudgetToolApp
 
         private void SiteTwoSelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            Model modelSite1 = (Model)SiteModel2.SelectedItem;
-            if (modelSite1.modelIndex == 4)
+            Model modelSite2 = (Model)SiteModel2.SelectedItem;
+            if (modelSite2.modelIndex == 4)
             {
                 antennaGain.Visibility = Visibility.Visible;
                 lossSite2.Visibility = Visibility.Visible;
@@ -318,8 +318,8 @@ namespace LinkBudgetToolApp
             else
             {
                 lossSite2.Text = "1.5";
-                gainsite2.Text = modelSite1.AntennaGain.ToString();
-                if (modelSite1.modelIndex == 0) {
+                gainsite2.Text = modelSite2.AntennaGain.ToString();
+                if (modelSite2.modelIndex == 0) {
                     lossSite2.Text = "0";
                     gainsite2.Text = "0";
                 }
@@ -330,13 +330,13 @@ namespace LinkBudgetToolApp
         private void OnCalculateDistance(object sender, RoutedEventArgs e)
         {
             string site1LatString = site1Lat.Text.Trim();
-            string site1lLongString = site1Long.Text.Trim();
+            string site1LongString = site1Long.Text.Trim();
             string site2LatString = site2Lat.Text.Trim();
-            string site2lLongString = site2Long.Text.Trim();
+            string site2LongString = site2Long.Text.Trim();
            
 
-            if (site1LatString.Length > 0 && site1lLongString.Length > 0 && site2LatString.Length > 0 && site2lLongString.Length > 0) {
-                distance.Text = CalculateDistance(site1LatString, site1lLongString, site2LatString, site2lLongString);
+            if (site1LatString.Length > 0 && site1LongString.Length > 0 && site2LatString.Length > 0 && site2LongString.Length > 0) {
+                distance.Text = CalculateDistance(site1LatString, site1LongString, site2LatString, site2LongString);
             } else
             {
                 // Leaving a coordinate blank unchecks the box again. That raises Unchecked, which
