@@ -75,12 +75,12 @@ namespace LinkBudgetToolApp
             {
                 var centerStyle = new Style();
                 centerStyle.Setters.Add(new Setter(TextBlock.TextAlignmentProperty, TextAlignment.Center));
-                var r = new DataGridTextColumn();
-                r.Header = columnHeader[i];
-                r.CellStyle = centerStyle;
-                r.Binding = new Binding(columnBinding[i]);
-                r.Width = columnSize[i];
-                linkData.Columns.Add(r);
+                var column = new DataGridTextColumn();
+                column.Header = columnHeader[i];
+                column.CellStyle = centerStyle;
+                column.Binding = new Binding(columnBinding[i]);
+                column.Width = columnSize[i];
+                linkData.Columns.Add(column);
             }
         }
 
