@@ -18,7 +18,7 @@ namespace LinkBudgetToolApp
         /// <summary>
         /// A value of 0 maps to 1, and any other value is doubled, so 20 gives 40.
         /// </summary>
-        public int getFrequncyValue()
+        public int getFrequencyValue()
         {
             if (value == 0)
             {

@@ -223,8 +223,8 @@ namespace LinkBudgetToolApp
                     {
                         // Rate and throughput are scaled only for the rows that are shown, after
                         // the table has been reloaded.
-                        v.DataRate = v.DataRate * bandwidth.getFrequncyValue();
-                        v.ExpThpt  = v.ExpThpt * bandwidth.getFrequncyValue();
+                        v.DataRate = v.DataRate * bandwidth.getFrequencyValue();
+                        v.ExpThpt  = v.ExpThpt * bandwidth.getFrequencyValue();
                     }
                     
                     // A fade margin of 0 skips highlighting, so every listed row stays white on

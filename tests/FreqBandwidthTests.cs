@@ -12,7 +12,7 @@ namespace LinkBudgetToolApp.Tests
         {
             FreqBandwidth bandwidth = new FreqBandwidth(label, value);
 
-            Assert.Equal(factor, bandwidth.getFrequncyValue());
+            Assert.Equal(factor, bandwidth.getFrequencyValue());
             Assert.Equal(label, bandwidth.ToString());
         }
     }
