@@ -191,12 +191,12 @@ namespace LinkBudgetToolApp
             double pathLossAfterGains = pathLoss - totalGain;
             // Only site 1's MaxTxPower is used. Continuing the example, 24 - 81.71 - 1.5 - 1.5 =
             // -60.71 dB.
-            double fsdb = modelSite1.MaxTxPower - pathLossAfterGains - Double.Parse(lossSite1.Text) - Double.Parse(lossSite2.Text);
+            double calculatedRSSI = modelSite1.MaxTxPower - pathLossAfterGains - Double.Parse(lossSite1.Text) - Double.Parse(lossSite2.Text);
 
             // The box shows the rounded-up value, but the rate checks below use the unrounded
-            // fsdb.
-            fsdl.Text = Math.Ceiling(fsdb).ToString();
-            Console.WriteLine(fsdb);
+            // calculatedRSSI.
+            fsdl.Text = Math.Ceiling(calculatedRSSI).ToString();
+            Console.WriteLine(calculatedRSSI);
             siteData.calcRSSI = fsdl.Text;
             // Int32.Parse needs a whole number here, so text such as "2.5" throws.
             int calFadeMargin = Int32.Parse(fadeMargin.Text);
@@ -204,7 +204,7 @@ namespace LinkBudgetToolApp
             foreach (VHT11ac v in vhtList)
             {
                 // The cast truncates toward zero, so -60.71 minus 3 gives -63, not -64.
-                int diff = (int) (fsdb - v.PowerDiff);
+                int diff = (int) (calculatedRSSI - v.PowerDiff);
                 v.MinRSSI += bandwidthOffset;
                 // A rate is listed only when its required sensitivity, after the bandwidth offset,
                 // is no higher than the expected RSSI.
