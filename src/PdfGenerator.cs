@@ -98,8 +98,8 @@ namespace LinkBudgetToolApp
             PdfPCell c11 = new PdfPCell(new Phrase("         "));
             PdfPCell c12 = new PdfPCell(new Phrase("         "));
 
-            c11.Border = 0;
-            c12.Border = 0;
+            c11.Border = Rectangle.NO_BORDER;
+            c12.Border = Rectangle.NO_BORDER;
 
             spaces.AddCell(c11);
             spaces.AddCell(c12);
@@ -281,13 +281,13 @@ namespace LinkBudgetToolApp
         private static PdfPCell addLabel(string label)
         {
             Font font = new Font(Font.HELVETICA, 7, Font.NORMAL);
-            return new PdfPCell(new Phrase(label, font)) { Border = 0 };
+            return new PdfPCell(new Phrase(label, font)) { Border = Rectangle.NO_BORDER };
         }
         private static PdfPCell addValue(string value)
         {
             Font font = new Font(Font.HELVETICA, 6, Font.NORMAL);
 
-            return new PdfPCell(new Phrase(value, font)) { Border = 0 };
+            return new PdfPCell(new Phrase(value, font)) { Border = Rectangle.NO_BORDER };
         }
 
         private static PdfPCell addLabelB(string label)
@@ -295,7 +295,7 @@ namespace LinkBudgetToolApp
             Font font = new Font(Font.HELVETICA, 8, Font.NORMAL);
 
 
-            return new PdfPCell(new Phrase(label, font)) { Border = 0 };
+            return new PdfPCell(new Phrase(label, font)) { Border = Rectangle.NO_BORDER };
         }
         /// <summary>
         /// Only the exact string "white" leaves the cell unfilled. Every other value, including
