@@ -113,7 +113,7 @@ namespace LinkBudgetToolApp
                 document.Add(spaces);
                 document.Add(Chunk.Newline);
             }
-            catch (DocumentException de)
+            catch (DocumentException)
             {
             }
         }
@@ -143,12 +143,12 @@ namespace LinkBudgetToolApp
                     img1.ScaleToFit(50, 20);
                     img1.SetAbsolutePosition(x, y);
                     document.Add(img1);
-                } catch (Exception i)
+                } catch (Exception)
                 {
 
                 }
             }
-            catch (DocumentException de)
+            catch (DocumentException)
             {
             }
         }
